@@ -54,6 +54,10 @@ namespace DatabaseConverter
                 {
                     // do nothing
                 }
+                finally
+                {
+                    softwareKey.Close();
+                }
             }
             return value;
         }
@@ -75,7 +79,14 @@ namespace DatabaseConverter
             if (result == true)
             {
                 fileName = dlg.FileName;
-                this.ProcessDataBase(fileName);
+                try
+                {
+                    this.ProcessDataBase(fileName);
+                }
+                catch (Exception ex)
+                {
+                    Logger.ShowMessageBox(string.Format("Exception during converting database. Message was: {0}.", ex.Message), "Exception during converting database", MessageBoxButton.OK, MessageBoxImage.Error);
+                }
             }
         }
         
@@ -404,9 +415,9 @@ namespace DatabaseConverter
                     else
                     {
                         long position = headerSize;
-                        // Stops once fewer bytes than the header size remain. With a 52-byte
+                        // Stops once fewer bytes than the header size remain. With a 34-byte
                         // header and a file of 1,000 bytes, reading ends before position reaches
-                        // 948, so up to 52 trailing bytes may stay unread.
+                        // 966, so up to 34 trailing bytes may stay unread.
                         while (position < (fileLength - headerSize))
                         {
                             DataBaseEntry entry = new DataBaseEntry();
@@ -681,7 +692,7 @@ namespace DatabaseConverter
             public override string ToString()
             {
                 System.Text.ASCIIEncoding encoding = new System.Text.ASCIIEncoding();
-                return encoding.GetString(this.text);
+                return (this.text != null) ? encoding.GetString(this.text) : "";
             }
 
             public void Write(BinaryWriter indexWriter)
@@ -746,7 +757,7 @@ namespace DatabaseConverter
                 // The fields read add up to 1 + 17 chars + 4 + 4 + 8. This count is returned as
                 // the header size whatever the character encoding makes of the 17 chars, and Load
                 // uses it for both the start offset and the end bound.
-                return 52;
+                return 1 + 17 + 4 + 4 + 8;
             }
 
             public void Write(BinaryWriter indexWriter)
