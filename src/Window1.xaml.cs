@@ -39,7 +39,6 @@ namespace DatabaseConverter
         {
             // An empty result means no usable directory was found. Callers compare against "" and
             // never expect null.
-            string value = "";
             // try to get the DataBaseDir value from the registry
             RegistryKey softwareKey = Registry.CurrentUser.OpenSubKey("Software\\Foto-Mosaik-Edda");
             if (softwareKey != null)
@@ -59,7 +58,7 @@ namespace DatabaseConverter
                     softwareKey.Close();
                 }
             }
-            return value;
+            return "";
         }
 
         private void buttonOk_Click(object sender, RoutedEventArgs e)
@@ -75,13 +74,11 @@ namespace DatabaseConverter
                 dlg.InitialDirectory = defaultDatabaseDir;
 
             bool? result = dlg.ShowDialog(this);
-            string fileName;
             if (result == true)
             {
-                fileName = dlg.FileName;
                 try
                 {
-                    this.ProcessDataBase(fileName);
+                    this.ProcessDataBase(dlg.FileName);
                 }
                 catch (Exception ex)
                 {
